@@ -1,0 +1,146 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Networking;
+using System.Collections;
+using System.IO;
+using System.IO.Compression;
+using System.Diagnostics;
+using System.Security;
+
+public class RMLauncher : MonoBehaviour
+{
+    [Header("Extra")]
+    public GameObject Target;
+    Player _player;
+    public Button Button_Games;
+    [Header("Launcher")]
+    public string Download_Launch_Version;
+    public Text Launcher_Version;
+    private string inp_ln;
+    public string Download_new_Launcher;
+
+    void Start()
+    {
+        Screen.SetResolution(1920, 1080, false);
+
+        _player = Target.GetComponent<Player>();
+        _player.LoadPlayer();
+
+        Launcher_Version.text = _player.Version_Launcher;
+
+        if (_player.New_Launcher)
+        {
+            _player.New_Launcher = false;
+            _player.SavePlayer();
+            File.Delete(@"C:\Program Files\RizzMaker\RMLauncher");
+            File.Copy(@"C:\Program Files\RizzMaker\temp", @"C:\Program Files\RizzMaker\RMLauncher");
+
+            Process proc = new Process
+            {
+                StartInfo =
+                {
+                    UseShellExecute = true,
+                    FileName = @"C:\Program Files\RizzMaker\RMLauncher\RMLauncher.exe"
+                }
+            };
+
+            proc.Start();
+            Application.Quit();
+        }
+        else
+        {
+            if(File.Exists(@"C:\Program Files\RizzMaker\temp"))
+            {
+                File.Delete(@"C:\Program Files\RizzMaker\temp");
+            }
+            StartCoroutine(DownloadLauncherVersion());
+
+            
+        }
+    }
+    public void Quit()
+    {
+        Application.Quit();
+    }
+
+    IEnumerator DownloadLauncherVersion()
+    {
+        var url = new UnityWebRequest(Download_Launch_Version, "GET");
+        url.downloadHandler = new DownloadHandlerFile(Application.dataPath + "/LauncherVersion.zip");
+        yield return url.SendWebRequest();
+        if (url.result == UnityWebRequest.Result.Success)
+        {
+            if (Directory.Exists(Application.dataPath + "/RizzMaker-main"))
+            {
+                Directory.Delete(Application.dataPath + "/RizzMaker-main", true);
+            }
+            System.IO.Compression.ZipFile.ExtractToDirectory(Application.dataPath + "/LauncherVersion.zip", Application.dataPath);
+            string new_path = Application.dataPath + "/RizzMaker-main/LauncherVersion.txt";
+
+            ReadTextFile(new_path);
+        }
+    }
+
+    void ReadTextFile(string _path)
+    {
+        StreamReader inp_stm = new StreamReader(_path);
+
+        while (!inp_stm.EndOfStream)
+        {
+            inp_ln = inp_stm.ReadLine();
+        }
+
+        inp_stm.Close();
+
+        StartCoroutine(DeleteCheckVersion());
+
+        Button_Games.enabled = true;
+
+        if (_player.Version_Launcher != inp_ln)
+        {
+            StartCoroutine(DownloadNewLauncherVersion());
+        }
+        else
+        {
+            _player.Version_Launcher = inp_ln;
+            Launcher_Version.text = _player.Version_Launcher;
+        }
+    }
+
+    IEnumerator DeleteCheckVersion()
+    {
+        yield return new WaitForSeconds(.5f);
+        File.Delete(Application.dataPath + "/LauncherVersion.zip");
+    }
+
+    IEnumerator DownloadNewLauncherVersion()
+    {
+        if (!File.Exists(@"C:\Program Files\RizzMaker\temp"))
+        {
+            Directory.CreateDirectory(@"C:\Program Files\RizzMaker\temp");
+        }
+        var url = new UnityWebRequest(Download_new_Launcher, "GET");
+        url.downloadHandler = new DownloadHandlerFile(@"C:\Program Files\RizzMaker\temp\Launcher.zip");
+        yield return url.SendWebRequest();
+        if (url.result == UnityWebRequest.Result.Success)
+        {
+            System.IO.Compression.ZipFile.ExtractToDirectory(@"C:\Program Files\RizzMaker\temp\Launcher.zip", @"C:\Program Files\RizzMaker\temp");
+
+            _player.New_Launcher = true;
+            _player.Version_Launcher = inp_ln;
+            _player.SavePlayer();
+
+            Process proc = new Process
+            {
+                StartInfo =
+                {
+                    UseShellExecute = true,
+                    FileName = @"C:\Program Files\RizzMaker\temp\RMLauncher.exe"
+                }
+            };
+
+            proc.Start();
+            Application.Quit();
+        }
+    }
+}
