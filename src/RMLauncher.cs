@@ -32,8 +32,13 @@ public class RMLauncher : MonoBehaviour
         {
             _player.New_Launcher = false;
             _player.SavePlayer();
-            File.Delete(@"C:\Program Files\RizzMaker\RMLauncher");
-            File.Copy(@"C:\Program Files\RizzMaker\temp", @"C:\Program Files\RizzMaker\RMLauncher");
+            Directory.Delete(@"C:\Program Files\RizzMaker\RMLauncher", true);
+            foreach (string file in Directory.GetFiles(@"C:\Program Files\RizzMaker\temp", "*", SearchOption.AllDirectories))
+            {
+                string target = @"C:\Program Files\RizzMaker\RMLauncher" + file.Substring(@"C:\Program Files\RizzMaker\temp".Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
 
             Process proc = new Process
             {
@@ -49,9 +54,9 @@ public class RMLauncher : MonoBehaviour
         }
         else
         {
-            if(File.Exists(@"C:\Program Files\RizzMaker\temp"))
+            if(Directory.Exists(@"C:\Program Files\RizzMaker\temp"))
             {
-                File.Delete(@"C:\Program Files\RizzMaker\temp");
+                Directory.Delete(@"C:\Program Files\RizzMaker\temp", true);
             }
             StartCoroutine(DownloadLauncherVersion());
 

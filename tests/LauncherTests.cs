@@ -8,6 +8,7 @@ using Xunit;
 public class LauncherTests
 {
     const string Temp = @"C:\Program Files\RizzMaker\temp";
+    const string Install = @"C:\Program Files\RizzMaker\RMLauncher";
 
     public LauncherTests()
     {
@@ -71,6 +72,30 @@ public class LauncherTests
         GameObject scene = Start("1.0", "file:///nowhere/v.zip");
         Assert.False(scene.GetComponent<Button>().enabled);
         Assert.Equal("1.0", scene.GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void NewLauncherIsInstalled()
+    {
+        Directory.CreateDirectory(Install);
+        File.WriteAllText(Path.Combine(Install, "RMLauncher.exe"), "old");
+        Directory.CreateDirectory(Temp);
+        File.WriteAllText(Path.Combine(Temp, "RMLauncher.exe"), "new");
+        GameObject scene = Program.BuildScene("1.1", "", "");
+        scene.GetComponent<Player>().New_Launcher = true;
+        scene.GetComponent<Player>().SavePlayer();
+        scene.SendMessage("Start");
+        Assert.False(SaveSystem.LoadPlayer().New_Launcher);
+        Assert.Equal("new", File.ReadAllText(Path.Combine(Install, "RMLauncher.exe")));
+    }
+
+    [Fact]
+    public void LeftoverTempFolderIsRemoved()
+    {
+        Directory.CreateDirectory(Temp);
+        File.WriteAllText(Path.Combine(Temp, "RMLauncher.exe"), "new");
+        Start("1.0", "");
+        Assert.False(Directory.Exists(Temp));
     }
 
     [Fact]
