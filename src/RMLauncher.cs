@@ -31,7 +31,6 @@ public class RMLauncher : MonoBehaviour
         if (_player.New_Launcher)
         {
             _player.New_Launcher = false;
-            _player.SavePlayer();
             Directory.Delete(@"C:\Program Files\RizzMaker\RMLauncher", true);
             foreach (string file in Directory.GetFiles(@"C:\Program Files\RizzMaker\temp", "*", SearchOption.AllDirectories))
             {
@@ -39,6 +38,8 @@ public class RMLauncher : MonoBehaviour
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
+            Directory.CreateDirectory(@"C:\Program Files\RizzMaker\RMLauncher\rzz");
+            _player.SavePlayer();
 
             Process proc = new Process
             {
@@ -70,7 +71,7 @@ public class RMLauncher : MonoBehaviour
 
     IEnumerator DownloadLauncherVersion()
     {
-        var url = new UnityWebRequest(Download_Launch_Version, "GET");
+        using var url = new UnityWebRequest(Download_Launch_Version, "GET");
         url.downloadHandler = new DownloadHandlerFile(Application.dataPath + "/LauncherVersion.zip");
         yield return url.SendWebRequest();
         if (url.result == UnityWebRequest.Result.Success)
@@ -120,11 +121,11 @@ public class RMLauncher : MonoBehaviour
 
     IEnumerator DownloadNewLauncherVersion()
     {
-        if (!File.Exists(@"C:\Program Files\RizzMaker\temp"))
+        if (!Directory.Exists(@"C:\Program Files\RizzMaker\temp"))
         {
             Directory.CreateDirectory(@"C:\Program Files\RizzMaker\temp");
         }
-        var url = new UnityWebRequest(Download_new_Launcher, "GET");
+        using var url = new UnityWebRequest(Download_new_Launcher, "GET");
         url.downloadHandler = new DownloadHandlerFile(@"C:\Program Files\RizzMaker\temp\Launcher.zip");
         yield return url.SendWebRequest();
         if (url.result == UnityWebRequest.Result.Success)

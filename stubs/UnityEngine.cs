@@ -130,7 +130,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result { Success, ConnectionError }
 
@@ -159,6 +159,8 @@ namespace UnityEngine.Networking
             }
             return this;
         }
+
+        public void Dispose() { } // the stand-in holds nothing to release
     }
 
     public class DownloadHandlerFile
