@@ -71,10 +71,10 @@ public class RMLauncher : MonoBehaviour
 
     IEnumerator DownloadLauncherVersion()
     {
-        using var url = new UnityWebRequest(Download_Launch_Version, "GET");
-        url.downloadHandler = new DownloadHandlerFile(Application.dataPath + "/LauncherVersion.zip");
-        yield return url.SendWebRequest();
-        if (url.result == UnityWebRequest.Result.Success)
+        using var request = new UnityWebRequest(Download_Launch_Version, "GET");
+        request.downloadHandler = new DownloadHandlerFile(Application.dataPath + "/LauncherVersion.zip");
+        yield return request.SendWebRequest();
+        if (request.result == UnityWebRequest.Result.Success)
         {
             if (Directory.Exists(Application.dataPath + "/RizzMaker-main"))
             {
@@ -125,10 +125,10 @@ public class RMLauncher : MonoBehaviour
         {
             Directory.CreateDirectory(@"C:\Program Files\RizzMaker\temp");
         }
-        using var url = new UnityWebRequest(Download_new_Launcher, "GET");
-        url.downloadHandler = new DownloadHandlerFile(@"C:\Program Files\RizzMaker\temp\Launcher.zip");
-        yield return url.SendWebRequest();
-        if (url.result == UnityWebRequest.Result.Success)
+        using var request = new UnityWebRequest(Download_new_Launcher, "GET");
+        request.downloadHandler = new DownloadHandlerFile(@"C:\Program Files\RizzMaker\temp\Launcher.zip");
+        yield return request.SendWebRequest();
+        if (request.result == UnityWebRequest.Result.Success)
         {
             System.IO.Compression.ZipFile.ExtractToDirectory(@"C:\Program Files\RizzMaker\temp\Launcher.zip", @"C:\Program Files\RizzMaker\temp");
 
