@@ -81,9 +81,7 @@ public class RMLauncher : MonoBehaviour
                 Directory.Delete(Application.dataPath + "/RizzMaker-main", true);
             }
             System.IO.Compression.ZipFile.ExtractToDirectory(Application.dataPath + "/LauncherVersion.zip", Application.dataPath);
-            string new_path = Application.dataPath + "/RizzMaker-main/LauncherVersion.txt";
-
-            ReadTextFile(new_path);
+            ReadTextFile(Application.dataPath + "/RizzMaker-main/LauncherVersion.txt");
         }
     }
 
